@@ -77,6 +77,7 @@ public class Square : MonoBehaviour
             Debug.Log("碰到天花板");
             // Turns off the collider of the last platform stood on, so the player drops through it
             // after a ceiling hit.
+            if(stand != null)
             stand.GetComponent<BoxCollider2D>().enabled = false;
             HPcontrol(-3);
             GetComponent<Animator>().SetTrigger("hurt");

@@ -47,15 +47,15 @@ public class Tests
     {
         var floor = play.Find("floor");
         var sting = play.Find("sting");
+        play.Command("hit upsting");
         play.Command("hit floor");
         play.Command("hit sting");
         Assert.Equal((1, 1), (Plays(floor), Plays(sting)));
-        Assert.Contains("hurt 1 hp 7 ", play.Screen());
+        Assert.Contains("hurt 2 hp 4 ", play.Screen());
         play.Command("hit floor 1 0");
         play.Command("hit upsting");
         Assert.Equal((false, true), (sting.GetComponent<BoxCollider2D>().enabled, floor.GetComponent<BoxCollider2D>().enabled));
-        Assert.Contains("hurt 2 hp 4 ", play.Screen());
-        play.Command("hit sting");
+        Assert.Contains("hurt 3 hp 1 ", play.Screen());
         Assert.Equal(0, Plays(play.player));
         play.Command("hit sting");
         Assert.Equal(1, Plays(play.player));
