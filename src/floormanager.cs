@@ -6,8 +6,7 @@ public class floormanager : MonoBehaviour
 
     public void spawnfloor()
     {
-        int ran =  Random.Range(0, floorprefab.Length);
-        GameObject newfloor = Instantiate(floorprefab[ran],transform);
+        GameObject newfloor = Instantiate(floorprefab[Random.Range(0, floorprefab.Length)],transform);
         // Random.Range(-14,14) gives -14..13, so after negation x runs from -13 to 14; new
         // platforms start at y -14.
         newfloor.transform.position = new Vector3(-Random.Range(-14,14),-14,0);
